@@ -45,6 +45,7 @@ public class GamePlayManager : MonoBehaviour {
 		GameConstants.isSirenOn = false;
 		GameConstants.oneTimeCheck = false;
 		GameConstants.isGameCompleted = false;
+		GameConstants.pauseCheck = true;
 		Time.timeScale = 1.0f;
 		if(GameConstants.activeLevel == 10)
 		{
@@ -385,7 +386,6 @@ public class GamePlayManager : MonoBehaviour {
 	
 		Debug.Log ("chala");
 		int a = GameConstants.activeLevel;
-		PlayerPrefs.SetInt ("totallevelsno", PlayerPrefs.GetInt ("totallevelsno") + 1);
 		if (GameConstants.activeLevel >= PlayerPrefs.GetInt ("totallevelsno")) {
 			Debug.Log ("checkNextLevel true Before: " + PlayerPrefs.GetInt ("totallevelsno", 0));
 			a++;

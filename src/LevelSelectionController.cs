@@ -35,21 +35,17 @@ public class LevelSelectionController : MonoBehaviour {
     public void unlockLevels() {
 
         Debug.Log("totallevelno: " + PlayerPrefs.GetInt("totallevelsno"));
-        // A missing key reads as 0, so a first run stores 1 to unlock level 1. Lock images are not
-        // hidden on that pass, so level 1's lock stays visible until the next call.
+        // A missing key reads as 0, so a first run stores 1 to unlock level 1.
         if (PlayerPrefs.GetInt("totallevelsno") == 0) {
 
             PlayerPrefs.SetInt("totallevelsno", 1);
 
-        } else  {
+        }
 
-            // Hides the lock image of every level up to the unlocked count. lockImg must hold at
-            // least that many entries, or this throws IndexOutOfRangeException (for example after
-            // the purchase path stores 15).
-            for (int i = 0; i < PlayerPrefs.GetInt("totallevelsno");i++) {
-                lockImg[i].SetActive(false);
-            }
-
+        // Hides the lock image of every level up to the unlocked count, which may pass the ten
+        // levels (the purchase path stores 15).
+        for (int i = 0; i < PlayerPrefs.GetInt("totallevelsno") && i < lockImg.Length;i++) {
+            lockImg[i].SetActive(false);
         }
 
     }
@@ -309,8 +305,7 @@ public class LevelSelectionController : MonoBehaviour {
 
     /// <summary>
     /// Reward for a finished video: raises the unlocked count by one, then refreshes the lock
-    /// icons. There is no upper bound, so repeated rewards can push the count past lockImg's
-    /// length.
+    /// icons. There is no upper bound: counts past the ten levels leave every lock hidden.
     /// </summary>
     public void watchVideo() {
         audioSourceComponent.Play();

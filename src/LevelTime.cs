@@ -44,13 +44,13 @@ public class LevelTime : MonoBehaviour {
             string strTime = string.Empty;
 
             // Hours and minutes here are total fractions, not whole remainders. Minutes appear
-            // only above 1, so 90 s shows "1:30", 60 s shows "0", and 120 s shows "2:0" with no
+            // from 1 on, so 90 s shows "1:30", 60 s shows "1:0", and 120 s shows "2:0" with no
             // zero padding.
             if (hours > 1)
             {
                 strTime = strTime + (int)hours + ":";
             }
-            if (minutes > 1)
+            if (minutes >= 1)
             {
                 strTime = strTime + (int)minutes + ":";
             }

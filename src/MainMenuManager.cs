@@ -105,7 +105,6 @@ public class MainMenuManager : MonoBehaviour
                 break;
             case "ralmedex.ras.skiplevels":
                 // Sets the unlocked level count to 15, above the ten levels the picker handles.
-                // LevelSelectionController's unlockLevels then indexes lockImg up to 15.
                 PlayerPrefs.SetInt("totallevelsno", 15);
                 PlayerPrefs.SetInt(GameConstants.skipAll, 1);
                 PlayerPrefs.Save();
