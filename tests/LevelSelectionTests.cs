@@ -72,7 +72,7 @@ public class LevelSelectionTests : SceneTest {
 		Do("unlockBox 3");
 		Assert.Equal(new[] { 3 }, Enumerable.Range(1, 8).Where(n => On("levelImage" + n)));
 		Do("unlockBox 9");
-		Assert.Empty(Enumerable.Range(1, 8).Where(n => On("levelImage" + n)));
+		Assert.DoesNotContain(Enumerable.Range(1, 8), n => On("levelImage" + n));
 	}
 
 	[Fact]
