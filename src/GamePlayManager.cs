@@ -326,7 +326,7 @@ public class GamePlayManager : MonoBehaviour {
 
 	public void rateUs(){
 		btnSource.Play ();
-		Time.timeScale = 1.0f;
+		Time.timeScale = 0f;
 		Application.OpenURL(GameConstants.RateUsLink);
 		rateUsPanel.SetActive (false);
 	}
@@ -334,7 +334,7 @@ public class GamePlayManager : MonoBehaviour {
 
 	public void closeRateUsPanel(){
 		btnSource.Play ();
-		Time.timeScale = 1.0f;
+		Time.timeScale = 0f;
 		rateUsPanel.SetActive (false);
 	}
 

@@ -13,7 +13,7 @@ public class HeliHealth : MonoBehaviour {
 			
 			Debug.Log("inside Collision: " + count++);
 
-			if (count >= 3) {
+			if (count == 3) {
 
 				switch (GameConstants.activeHeli) {
 

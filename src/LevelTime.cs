@@ -44,8 +44,8 @@ public class LevelTime : MonoBehaviour {
             string strTime = string.Empty;
 
             // Hours and minutes here are total fractions, not whole remainders. Minutes appear
-            // from 1 on, so 90 s shows "1:30", 60 s shows "1:0", and 120 s shows "2:0" with no
-            // zero padding.
+            // from 1 on, with the seconds padded to two digits after them, so 90 s shows "1:30",
+            // 65 s shows "1:05", 60 s shows "1:00", and 59 s shows "59".
             if (hours > 1)
             {
                 strTime = strTime + (int)hours + ":";
@@ -55,7 +55,7 @@ public class LevelTime : MonoBehaviour {
                 strTime = strTime + (int)minutes + ":";
             }
 
-            strTime = strTime + (int)seconds;
+            strTime = strTime + ((int)seconds).ToString(minutes >= 1 ? "00" : "0");
 
             textMesh.text = strTime;
         }

@@ -68,7 +68,7 @@ public class GamePlayTests : SceneTest {
 	public void TimerShowsMinutesFromOneMinute() {
 		Play(1);
 		Time.timeScale = 0;
-		foreach (var (seconds, shown) in new[] { (60f, "1:0"), (59f, "59") }) {
+		foreach (var (seconds, shown) in new[] { (60f, "1:00"), (59f, "59") }) {
 			Script<LevelTime>().levelTime = seconds;
 			Do("wait 0.02");
 			Assert.Equal(shown, TextOf("timeText"));
