@@ -385,18 +385,15 @@ public class GamePlayManager : MonoBehaviour {
 	public void checkNextLevel(){
 	
 		Debug.Log ("chala");
-		int a = GameConstants.activeLevel;
 		if (GameConstants.activeLevel >= PlayerPrefs.GetInt ("totallevelsno")) {
 			Debug.Log ("checkNextLevel true Before: " + PlayerPrefs.GetInt ("totallevelsno", 0));
-			a++;
 			GameConstants.activeLevel++;
-			PlayerPrefs.SetInt ("totallevelsno", a);
+			PlayerPrefs.SetInt ("totallevelsno", GameConstants.activeLevel);
 			PlayerPrefs.Save ();
 			Debug.Log ("checkNextLevel true After: " + PlayerPrefs.GetInt ("totallevelsno", 0));
 
 		} else {
 			Debug.Log ("checkNextLevel false");
-			a++;
 			GameConstants.activeLevel++;
 
 		}
