@@ -148,18 +148,18 @@ public class LevelSelectionController : MonoBehaviour {
         // locked.
         levelNo.transform.GetChild(0).gameObject.GetComponent<Image>().enabled = true;
 
-        int temp = int.Parse(levelNo.name);
+        int level = int.Parse(levelNo.name);
 
-        Debug.Log("temp: " + temp + " totallevelsno: " + PlayerPrefs.GetInt("totallevelsno"));
+        Debug.Log("temp: " + level + " totallevelsno: " + PlayerPrefs.GetInt("totallevelsno"));
         // The level is playable only if its number is at or below the unlocked count. For example,
         // with 4 unlocked, levels 1 to 4 open and 5 shows the locked dialog.
-        if (temp <= PlayerPrefs.GetInt("totallevelsno")) {
+        if (level <= PlayerPrefs.GetInt("totallevelsno")) {
 
-            PlayerPrefs.SetInt("levelno", temp);
+            PlayerPrefs.SetInt("levelno", level);
 
             Debug.Log("level Loaded is" + PlayerPrefs.GetInt("levelno"));
 
-            GameConstants.activeLevel = temp;
+            GameConstants.activeLevel = level;
             select_Level();
 
         } else {
