@@ -10,14 +10,14 @@ public class LevelTime : MonoBehaviour {
     private float minutes;
     private float seconds;
     private float hours;
-    private Text textMesh;
+    private Text timeText;
     public GamePlayManager gpm;
     private float miliseconds;
     private bool oneTimeCheck = false;
     public bool timerEnabled = true;
     // Use this for initialization
     void Start () {
-        textMesh = gameObject.GetComponent<Text>();
+        timeText = gameObject.GetComponent<Text>();
         setLevelTime();
     }
 	
@@ -57,7 +57,7 @@ public class LevelTime : MonoBehaviour {
 
             strTime = strTime + ((int)seconds).ToString(minutes >= 1 ? "00" : "0");
 
-            textMesh.text = strTime;
+            timeText.text = strTime;
         }
     }
 
